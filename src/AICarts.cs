@@ -37,9 +37,6 @@ public class AICarts : MonoBehaviour {
 		targetPos.y = transform.position.y;
 		Vector3 directionMove = (targetPos - transform.position);
 		
-		// Gravity is folded into the move direction before normalizing, so it steers the cart
-		// downward rather than adding a separate fall.
-		directionMove.y -= gravity * Time.deltaTime;
 		// Are we there yet ?
 		if (directionMove.magnitude < 0.5){
 			// A curTime of zero marks "not yet waiting"; the first arrival frame stamps the pause
@@ -54,6 +51,9 @@ public class AICarts : MonoBehaviour {
 		}else{
 			targetRot = Quaternion.LookRotation(targetPos - transform.position);
 			transform.rotation = Quaternion.Slerp(transform.rotation, targetRot, Time.deltaTime * dampingLook);
+			// Gravity is folded into the move direction before normalizing, so it steers the cart
+			// downward rather than adding a separate fall.
+			directionMove.y -= gravity * Time.deltaTime;
 			character.Move( directionMove.normalized * patrolSpeed * Time.deltaTime);
 		}
 	}

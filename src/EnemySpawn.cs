@@ -9,11 +9,12 @@ public class EnemySpawn : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		spawnTime =3f;
-		// Interval is read once here; later changes to spawnTime do not alter this schedule.
-		InvokeRepeating ("addEnemy", spawnTime, spawnTime);
+		// Each spawn schedules the next with the spawnTime of that moment.
+		Invoke ("addEnemy", spawnTime);
 	}
 	
 	void addEnemy () {
 		Instantiate (enemy, transform.position, transform.rotation);
+		Invoke ("addEnemy", spawnTime);
 	}
 }

@@ -28,8 +28,7 @@ public class GameManager : MonoBehaviour {
 		Spawns = GameObject.Find("ItemSpawn").GetComponentsInChildren<Transform>();
 		// Starts at 1 to skip the ItemSpawn parent at index 0.
 		currentWaypoint = Random.Range (1, Spawns.Length);
-		// Index 0 is never chosen, so ExitGates[0] is never opened.
-		currentExit = Random.Range(1, ExitGates.Length);
+		currentExit = Random.Range(0, ExitGates.Length);
 		Debug.Log ("my" + currentWaypoint);
 	}
 	
@@ -80,7 +79,7 @@ public class GameManager : MonoBehaviour {
 		// collected starts true, so the first item appears on the first frame.
 		if (collected == true && storm == false) {
 			
-			currentWaypoint = Random.Range (2, Spawns.Length);
+			currentWaypoint = Random.Range (1, Spawns.Length);
 			collected = false;
 			Instantiate (Item, new Vector3 ( indent.x, indent.y, indent.z), transform.rotation);
 				}
