@@ -51,10 +51,10 @@ public class AICarts : MonoBehaviour {
 		}else{
 			targetRot = Quaternion.LookRotation(targetPos - transform.position);
 			transform.rotation = Quaternion.Slerp(transform.rotation, targetRot, Time.deltaTime * dampingLook);
-			// Gravity is folded into the move direction before normalizing, so it steers the cart
-			// downward rather than adding a separate fall.
+			// Gravity is added after normalizing, as a separate fall, so it takes no speed from the patrol.
+			directionMove = directionMove.normalized * patrolSpeed;
 			directionMove.y -= gravity * Time.deltaTime;
-			character.Move( directionMove.normalized * patrolSpeed * Time.deltaTime);
+			character.Move( directionMove * Time.deltaTime);
 		}
 	}
 

@@ -80,8 +80,7 @@ public class Player : MonoBehaviour
 					Destroy (gameObject);
 				
 			
-			}
-		} else {
+			} else {
 				float pushPower = 20.0f;
 		     
 				Rigidbody body = hit.collider.attachedRigidbody;
@@ -94,6 +93,7 @@ public class Player : MonoBehaviour
 
 					Vector3 pushDir = new Vector3 (hit.moveDirection.x, 0, hit.moveDirection.z);
 					body.velocity = pushDir * pushPower;
+			}
 		}
 	}
 }

@@ -43,7 +43,8 @@ public class StartGame : MonoBehaviour
 
 	private void OnFullscreen()
 	{
-		// The flag is kept here, not read from Screen, so it starts false whatever the real mode.
+		// The flag follows the real mode, so the first press toggles even when the game starts fullscreen.
+		isFullscreen = Screen.fullScreen;
 		if (!isFullscreen) {
 			isFullscreen = true;
 			Screen.fullScreen = true;

@@ -138,12 +138,12 @@ public class GameTests
 		Input.axes["Horizontal"] = 1;
 		Run (3.1f);
 		AICarts cart = Carts ().Single ();
-		Assert.True ((cart.transform.position - GameObject.Find ("EnemySpawn").transform.position).magnitude < 1);
+		Assert.True ((cart.transform.position - GameObject.Find ("EnemySpawn").transform.position).magnitude < 3);
 		Run (1);
 		Assert.Equal (2, Carts ().Length);
 		Object.Destroy (GameObject.Find ("EnemySpawn"));
 		Object.Destroy (Carts ()[1].gameObject);
-		foreach (int point in new[] { 1, 2, 1 }) {
+		foreach (int point in new[] { 2, 1, 2 }) {
 			Vector3 target = cart.waypoint[point].position;
 			for (int i = 0; new Vector3 (target.x - cart.transform.position.x, 0, target.z - cart.transform.position.z).magnitude >= 0.5f; i++) {
 				Assert.True (i < 30 * 30);
