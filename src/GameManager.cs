@@ -6,7 +6,7 @@ public class GameManager : MonoBehaviour {
 	private float Temp;
 	public static bool collected;
 	private bool spawned;
-	private int currentWaypoint;
+	private int currentSpawn;
 	public static bool storm;
 	public GameObject CheckoutTima;
 
@@ -27,9 +27,9 @@ public class GameManager : MonoBehaviour {
 		storm = false;
 		Spawns = GameObject.Find("ItemSpawn").GetComponentsInChildren<Transform>();
 		// Starts at 1 to skip the ItemSpawn parent at index 0.
-		currentWaypoint = Random.Range (1, Spawns.Length);
+		currentSpawn = Random.Range (1, Spawns.Length);
 		currentExit = Random.Range(0, ExitGates.Length);
-		Debug.Log ("my" + currentWaypoint);
+		Debug.Log ("my" + currentSpawn);
 	}
 	
 	// Update is called once per frame
@@ -74,14 +74,14 @@ public class GameManager : MonoBehaviour {
 
 		// Position is read before the index is rerolled, so each item uses the previously chosen
 		// spawn.
-		Vector3 indent = Spawns[currentWaypoint].position;
+		Vector3 spawnPosition = Spawns[currentSpawn].position;
 		
 		// collected starts true, so the first item appears on the first frame.
 		if (collected == true && storm == false) {
 			
-			currentWaypoint = Random.Range (1, Spawns.Length);
+			currentSpawn = Random.Range (1, Spawns.Length);
 			collected = false;
-			Instantiate (Item, new Vector3 ( indent.x, indent.y, indent.z), transform.rotation);
+			Instantiate (Item, spawnPosition, transform.rotation);
 				}
 		// Runs every frame once the goal is reached; Destroy on an already destroyed gate does
 		// nothing.
