@@ -67,8 +67,7 @@ public class AICarts : MonoBehaviour {
 	
 	void OnControllerColliderHit (ControllerColliderHit hit) {
 		// Every flag except CollidedBelow, so floor contact alone never triggers a crash.
-		CollisionFlags myFlags = ~CollisionFlags.CollidedBelow;
-		CollisionFlags exclValue = myFlags;
+		CollisionFlags exclValue = ~CollisionFlags.CollidedBelow;
 		  
 		if((character.collisionFlags & exclValue) != 0) {
 			if(hit.gameObject.tag == "Crashed" || hit.gameObject.tag == "Floor") {

@@ -21,7 +21,7 @@ public class MeshCombine : MonoBehaviour {
 		transform.rotation = Quaternion.identity;
 		
 		for (int i = 0; i < filters.Length; i++) {
-			MeshFilter filter = (MeshFilter)filters[i];
+			MeshFilter filter = filters[i];
 			
 			// Skipped entries stay default in the combine array.
 			if(filter.gameObject.name !="Moveable" && !filter.gameObject.name.Contains("V")) {

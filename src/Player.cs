@@ -64,8 +64,7 @@ public class Player : MonoBehaviour
 
 	void OnControllerColliderHit (ControllerColliderHit hit)
 	{
-		CollisionFlags myFlags = ~CollisionFlags.CollidedBelow;
-		CollisionFlags exclValue = myFlags;
+		CollisionFlags exclValue = ~CollisionFlags.CollidedBelow;
 		
 		if ((controller.collisionFlags & exclValue) != 0) {
 			// Any non-floor side or top hit ends the run; "Crashed" wrecks can be pushed aside.
