@@ -13,11 +13,11 @@ public class AICarts : MonoBehaviour {
 
 	void Start () {
 		// Random.Range with ints excludes the max, so this picks Waypoint#1 to Waypoint#5.
-		TempWay = Random.Range (1,6);
+		route = Random.Range (1,6);
 		character = GetComponent<CharacterController>();
 		// GetComponentsInChildren includes the parent itself at index 0, which is why patrol
 		// starts at index 1.
-		waypoint = GameObject.Find("Waypoint#"+TempWay).GetComponentsInChildren<Transform>();
+		waypoint = GameObject.Find("Waypoint#"+route).GetComponentsInChildren<Transform>();
 	}
 	
 	void Update () {
@@ -59,7 +59,7 @@ public class AICarts : MonoBehaviour {
 	}
 
 
-	private int TempWay;
+	private int route;
 	private CharacterController character;
 	public GameObject Cart;
 	public GameObject Ragdoll;
